@@ -26,10 +26,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> routines = new List<Coroutine>();
         private static readonly List<KeyValuePair<Object, float>> destroying = new List<KeyValuePair<Object, float>>();
 
-        public static void AddScene(string name, Action builder)
-        {
-            scenes[name] = builder;
-        }
+        public static void AddScene(string name, Action builder) => scenes[name] = builder;
 
         /// <summary>
         /// One frame: time moves on, then Start, the tweens, the coroutines that are due and the
@@ -126,10 +123,7 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<GameObject> Objects()
-        {
-            return roots.ToArray().SelectMany(Tree);
-        }
+        internal static IEnumerable<GameObject> Objects() => roots.ToArray().SelectMany(Tree);
 
         internal static void Wake(GameObject top)
         {
@@ -173,10 +167,7 @@ namespace UnityEngine
             coroutine.time = coroutine.routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
         }
 
-        internal static void DestroyLater(Object target, float delay)
-        {
-            destroying.Add(new KeyValuePair<Object, float>(target, Time.time + delay));
-        }
+        internal static void DestroyLater(Object target, float delay) => destroying.Add(new KeyValuePair<Object, float>(target, Time.time + delay));
     }
 
     public class Object
@@ -199,15 +190,9 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override bool Equals(object other)
-        {
-            return ReferenceEquals(this, other);
-        }
+        public override bool Equals(object other) => ReferenceEquals(this, other);
 
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
+        public override int GetHashCode() => base.GetHashCode();
 
         /// <summary>
         /// Copies the original's whole GameObject hierarchy to the root: field values, lists, arrays
@@ -320,23 +305,14 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            Engine.DestroyLater(obj, t);
-        }
+        public static void Destroy(Object obj, float t) => Engine.DestroyLater(obj, t);
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            (target as GameObject ?? ((Component)target).gameObject).transform.root.gameObject.kept = true;
-        }
+        public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).transform.root.gameObject.kept = true;
 
         /// <summary>
         /// Components on active objects only, in hierarchy order.
         /// </summary>
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return Engine.Objects().Where(gameObject => gameObject.activeInHierarchy).SelectMany(gameObject => gameObject.components).OfType<T>().ToArray();
-        }
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.Objects().Where(gameObject => gameObject.activeInHierarchy).SelectMany(gameObject => gameObject.components).OfType<T>().ToArray();
     }
 
     public sealed class GameObject : Object
@@ -354,7 +330,7 @@ namespace UnityEngine
             Engine.roots.Add(transform);
         }
 
-        public bool activeSelf { get { return active; } }
+        public bool activeSelf => active;
 
         public bool activeInHierarchy
         {
@@ -365,10 +341,7 @@ namespace UnityEngine
         /// First adds what [RequireComponent] names; wakes the component at once where the object is
         /// active, unless a scene is being built.
         /// </summary>
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         private Component AddComponent(Type type)
         {
@@ -386,10 +359,7 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>()
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public void SetActive(bool value)
         {
@@ -400,10 +370,7 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string name)
-        {
-            return Engine.Objects().FirstOrDefault(gameObject => gameObject.activeInHierarchy && gameObject.name == name);
-        }
+        public static GameObject Find(string name) => Engine.Objects().FirstOrDefault(gameObject => gameObject.activeInHierarchy && gameObject.name == name);
     }
 
     public class Component : Object
@@ -412,7 +379,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get; internal set; }
 
-        public Transform transform { get { return gameObject.transform; } }
+        public Transform transform => gameObject.transform;
 
         public override string name
         {
@@ -420,10 +387,7 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         internal void Call(string message)
         {
@@ -450,10 +414,7 @@ namespace UnityEngine
         /// Runs to the first yield at once; null and WaitForEndOfFrame resume on a later frame,
         /// WaitForSeconds after that much game time.
         /// </summary>
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            return Engine.StartCoroutine(this, routine);
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
     }
 
     public sealed class Coroutine
@@ -468,15 +429,10 @@ namespace UnityEngine
     {
         internal readonly float seconds;
 
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    public sealed class WaitForEndOfFrame
-    {
-    }
+    public sealed class WaitForEndOfFrame { }
 
     public class Transform : Component
     {
@@ -485,13 +441,13 @@ namespace UnityEngine
 
         public Vector3 localPosition;
 
-        public Transform parent { get { return parentTransform; } }
+        public Transform parent => parentTransform;
 
-        public Transform root { get { return parent == null ? this : parent.root; } }
+        public Transform root => parent == null ? this : parent.root;
 
-        public int childCount { get { return children.Count; } }
+        public int childCount => children.Count;
 
-        internal List<Transform> siblings { get { return parent == null ? Engine.roots : parent.children; } }
+        internal List<Transform> siblings => parent == null ? Engine.roots : parent.children;
 
         /// <summary>
         /// The parents' local positions added; no rotation or scale.
@@ -502,10 +458,7 @@ namespace UnityEngine
             set { localPosition = parent == null ? value : value - parent.position; }
         }
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
+        public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -520,10 +473,7 @@ namespace UnityEngine
             Engine.Wake(gameObject);
         }
 
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(siblings.Count - 1);
-        }
+        public void SetAsLastSibling() => SetSiblingIndex(siblings.Count - 1);
 
         public void SetSiblingIndex(int index)
         {
@@ -532,21 +482,14 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform
-    {
-    }
+    public class RectTransform : Transform { }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)Activator.CreateInstance(typeof(T), true);
-        }
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
     }
 
-    public class Sprite : Object
-    {
-    }
+    public class Sprite : Object { }
 
     public class AudioClip : Object
     {
@@ -558,16 +501,12 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
 
-        public void Play()
-        {
-        }
+        public void Play() { }
     }
 
     public class ParticleSystem : Component
     {
-        public void Play()
-        {
-        }
+        public void Play() { }
     }
 
     public enum TextureFormat
@@ -580,24 +519,16 @@ namespace UnityEngine
     /// </summary>
     public class Texture2D : Object
     {
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
-        {
-        }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { }
 
-        public void ReadPixels(Rect source, int destX, int destY)
-        {
-        }
+        public void ReadPixels(Rect source, int destX, int destY) { }
 
-        public void Apply()
-        {
-        }
+        public void Apply() { }
     }
 
     public struct Rect
     {
-        public Rect(float x, float y, float width, float height)
-        {
-        }
+        public Rect(float x, float y, float width, float height) { }
     }
 
     public struct Color
@@ -612,8 +543,8 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color red { get { return new Color(1, 0, 0, 1); } }
+        public static Color white => new Color(1, 1, 1, 1);
+        public static Color red => new Color(1, 0, 0, 1);
     }
 
     public struct Vector3
@@ -627,31 +558,20 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 operator +(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        }
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
-        public static Vector3 operator -(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
+    public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public readonly Type[] types;
 
-        public RequireComponent(params Type[] types)
-        {
-            this.types = types;
-        }
+        public RequireComponent(params Type[] types) => this.types = types;
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -673,56 +593,29 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
 
-        public static void SetInt(string key, int value)
-        {
-            prefs[key] = value;
-        }
+        public static void SetInt(string key, int value) => prefs[key] = value;
 
-        public static int GetInt(string key)
-        {
-            return prefs.TryGetValue(key, out object value) && value is int number ? number : 0;
-        }
+        public static int GetInt(string key) => prefs.TryGetValue(key, out object value) && value is int number ? number : 0;
 
-        public static void SetFloat(string key, float value)
-        {
-            prefs[key] = value;
-        }
+        public static void SetFloat(string key, float value) => prefs[key] = value;
 
-        public static float GetFloat(string key)
-        {
-            return prefs.TryGetValue(key, out object value) && value is float number ? number : 0;
-        }
+        public static float GetFloat(string key) => prefs.TryGetValue(key, out object value) && value is float number ? number : 0;
 
-        public static bool HasKey(string key)
-        {
-            return prefs.ContainsKey(key);
-        }
+        public static bool HasKey(string key) => prefs.ContainsKey(key);
 
-        public static void DeleteAll()
-        {
-            prefs.Clear();
-        }
+        public static void DeleteAll() => prefs.Clear();
     }
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
 
-        public static void LogError(object message)
-        {
-            Console.WriteLine("Error: " + message);
-        }
+        public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
     public static class Mathf
     {
-        public static float Clamp(float value, float min, float max)
-        {
-            return Math.Min(Math.Max(value, min), max);
-        }
+        public static float Clamp(float value, float min, float max) => Math.Min(Math.Max(value, min), max);
     }
 
     public static class Random
@@ -732,10 +625,7 @@ namespace UnityEngine
         /// <summary>
         /// The maximum is excluded.
         /// </summary>
-        public static int Range(int minInclusive, int maxExclusive)
-        {
-            return random.Next(minInclusive, maxExclusive);
-        }
+        public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
     }
 
     public static class Application
@@ -752,21 +642,15 @@ namespace UnityEngine
 
         public static event Action quitting;
 
-        public static void OpenURL(string url)
-        {
-            Console.WriteLine("Opening " + url);
-        }
+        public static void OpenURL(string url) => Console.WriteLine("Opening " + url);
 
-        public static void Quit()
-        {
-            quitting?.Invoke();
-        }
+        public static void Quit() => quitting?.Invoke();
     }
 
     public static class Screen
     {
-        public static int width { get { return 1080; } }
-        public static int height { get { return 1920; } }
+        public static int width => 1080;
+        public static int height => 1920;
     }
 
     /// <summary>
@@ -774,37 +658,23 @@ namespace UnityEngine
     /// </summary>
     public static class ScreenCapture
     {
-        public static void CaptureScreenshot(string filename)
-        {
-        }
+        public static void CaptureScreenshot(string filename) { }
     }
 
     public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args)
-        {
-        }
+        public AndroidJavaObject(string className, params object[] args) { }
 
-        public void Call(string methodName, params object[] args)
-        {
-        }
+        public void Call(string methodName, params object[] args) { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className)
-        {
-        }
+        public AndroidJavaClass(string className) : base(className) { }
 
-        public T GetStatic<T>(string fieldName)
-        {
-            return default(T);
-        }
+        public T GetStatic<T>(string fieldName) => default(T);
 
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            return default(T);
-        }
+        public T CallStatic<T>(string methodName, params object[] args) => default(T);
     }
 }
 
@@ -818,18 +688,12 @@ namespace UnityEngine.Events
     {
         internal List<Delegate> listeners = new List<Delegate>();
 
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
+        public void RemoveAllListeners() => listeners.Clear();
     }
 
     public class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call)
-        {
-            listeners.Add(call);
-        }
+        public void AddListener(UnityAction call) => listeners.Add(call);
 
         public void Invoke()
         {
@@ -842,10 +706,7 @@ namespace UnityEngine.Events
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call)
-        {
-            listeners.Add(call);
-        }
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
 
         public void Invoke(T0 arg0)
         {
@@ -903,9 +764,6 @@ namespace UnityEngine.SceneManagement
         /// Destroys every root object not kept by DontDestroyOnLoad, runs the scene's builder, then
         /// wakes the new objects.
         /// </summary>
-        public static void LoadScene(string sceneName)
-        {
-            Engine.LoadScene(sceneName);
-        }
+        public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
     }
 }
