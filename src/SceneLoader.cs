@@ -57,7 +57,11 @@ public class SceneLoader : MonoBehaviour
     /// </summary>
     public bool LoadSceneWithAds(string _sceneName)
     {
-        if (AdsClickTracker.AdCountdown > 0 || loading)
+        if (loading)
+        {
+            return false;
+        }
+        if (AdsClickTracker.AdCountdown > 0)
         {
             return LoadScene(_sceneName);
         }
